@@ -159,6 +159,7 @@ public class Host {
 		Func<string, int, bool> command = (name, count) => words.Length == count + 1 && words [0] == name && n.Skip (1).All (v => !float.IsNaN (v));
 		KeyCode key;
 		GameObject player = GameObject.FindWithTag ("Player");
+		GameObject other = words.Length == 2 && words [0] == "hit" ? GameObject.Find (words [1]) : null;
 		if (command ("click", 2)) {
 			Input.mouseDown = true;
 			Input.mousePosition = new Vector3 (n [1], Screen.height - n [2], 0);
@@ -174,8 +175,7 @@ public class Host {
 				Input.keys.Add (key);
 				Frame ();
 			}
-		} else if (words.Length == 2 && words [0] == "hit" && player != null && GameObject.Find (words [1]) != null) {
-			GameObject other = GameObject.Find (words [1]);
+		} else if (other != null && player != null) {
 			Collider collider = other.GetComponent<Collider> ();
 			foreach (MonoBehaviour behaviour in player.components.OfType<MonoBehaviour> ().ToList ()) {
 				if (collider != null && collider.isTrigger)
