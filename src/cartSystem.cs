@@ -61,7 +61,10 @@ public class cartSystem : MonoBehaviour {
 
 		CheckCart ();
 		// Touches are checked in order, and any touch outside the four buttons turns the sound
-		// off, even while another touch holds a button.
+		// off, even while another touch holds a button; so does lifting every finger.
+		if (Input.touches.Length == 0){
+			wolfSound.enabled = false;
+		}
 		foreach (Touch t in Input.touches) {
 			if (up.HitTest(t.position) && t.phase != TouchPhase.Canceled){
 				Debug.Log (speed);

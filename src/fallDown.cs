@@ -6,7 +6,7 @@ public class fallDown : MonoBehaviour {
 		StartApp.StartAppWrapper.loadAd ();
 	}
 	
-	void Update () {
+	void FixedUpdate () {
 		rigidbody.AddForce (0, -400, 0);
 	}
 	
@@ -17,6 +17,7 @@ public class fallDown : MonoBehaviour {
 			// Requests the next ad right after showing this one.
 			StartApp.StartAppWrapper.loadAd ();
 			Camera.main.GetComponent <failedScreen>().enabled = true;
+			GetComponent <finishCollision>().runTimer = false;
 		}
 	}
 }

@@ -67,6 +67,9 @@ public class finishCollision : MonoBehaviour {
 
 		paused = false;
 
+		// Loads saved coins, so the coins of this level are added to them when saved.
+		money = PlayerPrefs.GetInt ("money");
+
 		StartAppWrapper.loadAd ();
 	}
 	
@@ -188,8 +191,8 @@ public class finishCollision : MonoBehaviour {
 			}
 		}
 
-		// Pause button
-		if(GUI.Button( new Rect (440, 10, 64, 64), string.Empty, pause))
+		// Pause button; it does nothing once an end screen has stopped the timer
+		if(GUI.Button( new Rect (440, 10, 64, 64), string.Empty, pause) && (runTimer || paused))
 		{
 			if(paused == false)
 			{

@@ -131,6 +131,8 @@ public class GameTests {
 		Assert.Equal (-(455 + 6 * 70) * 0.02f, Cart.position.z, 3);
 		Assert.Contains ("run", Find ("wolfMidLeft").GetComponent<Animator> ().triggers);
 		Assert.True (Cart.GetComponent<AudioSource> ().enabled);
+		host.Run ("wait 0.02");
+		Assert.False (Cart.GetComponent<AudioSource> ().enabled);
 		host.Run ("touch 640 420 10");
 		Assert.Equal (-17.5f + 7, Cart.position.z, 3);
 		Assert.Contains ("backWalk", Find ("wolfMidRight").GetComponent<Animator> ().triggers);
@@ -222,11 +224,12 @@ public class GameTests {
 
 	[Fact]
 	public void FinishSavesCoinsUnlocksTheNextLevelAndLeadsOn () {
+		PlayerPrefs.SetInt ("money", 10);
 		Play ("scene1", "hit coin", "hit finish", "wait 2");
 		Assert.True (Drew ("\"FINISHED\""));
 		Assert.True (Drew ("\"02:49\""));
 		Assert.Contains ("ad: interstitial shown", output.ToString ());
-		Assert.Equal (5, PlayerPrefs.GetInt ("money"));
+		Assert.Equal (15, PlayerPrefs.GetInt ("money"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("scene2"));
 		Assert.False (Find ("left").guiTexture.enabled);
 		host.Run ("click 530 290");
@@ -271,11 +274,12 @@ public class GameTests {
 
 	[Fact]
 	public void TimeOutRunsOnceSavesCoinsAndOffersRestart () {
+		PlayerPrefs.SetInt ("money", 10);
 		Play ("scene5", "hit coin", "wait 125");
 		Assert.True (Drew ("\"TIME OUT\""));
 		Assert.True (Drew ("\"00:00\""));
 		Assert.Single (Regex.Matches (output.ToString (), "interstitial shown"));
-		Assert.Equal (5, PlayerPrefs.GetInt ("money"));
+		Assert.Equal (15, PlayerPrefs.GetInt ("money"));
 		Assert.False (Find ("right").guiTexture.enabled);
 		host.Run ("click 290 290");
 		Assert.True (Drew ("\"02:00\""));
