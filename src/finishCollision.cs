@@ -174,8 +174,7 @@ public class finishCollision : MonoBehaviour {
 		
 		// Layout uses an 800x480 virtual canvas, stretched on each axis to the real screen.
 		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (Screen.width / 800f, Screen.height / 480f, 1));
-		string timer = FormatTime();
-		GUI.Label (new Rect (10 , -20 , 192 , 96 ), string.Empty + timer , time );
+		GUI.Label (new Rect (10 , -20 , 192 , 96 ), FormatTime () , time );
 		GUI.Label (new Rect (600 , -20 , 192 , 96 ), string.Empty + money , moneyStyle );
 
 		// Sound button
